@@ -1,0 +1,8 @@
+/// <summary>
+/// Identifies sounds to play.
+/// </summary>
+public enum AudioID
+{
+	ButtonClick,
+	Background
+}

@@ -1,0 +1,10 @@
+public enum StarItemStage
+{
+    /// <summary>
+    /// None is 0, the value an unassigned field of this type holds.
+    /// </summary>
+    None,
+    Lock,
+    Unlock,
+    Checking,
+}
