@@ -57,7 +57,7 @@ public class CheckingView : MonoBehaviour {
 	}
 
 	// Use this for initialization
-	void Start () 
+	void Awake () 
 	{
 		LoadingIcon.gameObject.SetActive(false);
 		CompleteIcon.gameObject.SetActive(false);

@@ -212,7 +212,7 @@ public class FileUtils {
 	}
 
 	public static string ReadAllTextResource (string path) {
-		TextAsset conte = Resources.Load("Texture") as TextAsset;
+		TextAsset conte = Resources.Load(path) as TextAsset;
 		if (conte != null) {
 			return conte.text;
 		} else {

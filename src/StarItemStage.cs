@@ -3,6 +3,9 @@
 /// </summary>
 public enum StarItemStage
 {
+	/// <summary>
+	/// None is 0, the value an unassigned field of this type holds.
+	/// </summary>
 	None,
 	Lock,
 	Unlock,

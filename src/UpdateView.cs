@@ -7,6 +7,7 @@ public class UpdateView : ScreenView
 {
     private UpdateConfigurationChecking updateConfiguration;
     public LoadingBar Loading;
+    public CheckingView Checking;
 
     const float TIME_TO_BACK_MENU = 1f;
 
@@ -36,6 +37,7 @@ public class UpdateView : ScreenView
     /// </summary>
     void OnCheckingHandler(bool complete)
     {
+        Checking.Type = complete ? CheckType.Complete : CheckType.Error;
         if (!complete)
         {
             ScreenManager.Instance.LoadScreen(ScreenName.Menu);
@@ -73,6 +75,7 @@ public class UpdateView : ScreenView
     public override void Show()
     {
         base.Show();
+        Checking.Type = CheckType.Loading;
         updateConfiguration.CheckingUpdate((percent) =>
         {
             Loading.Percent = percent;
