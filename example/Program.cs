@@ -113,16 +113,16 @@ public class Pointer
 		ExecuteEvents.ExecuteHierarchy<IPointerDownHandler>(go, data, (h, d) => h.OnPointerDown(d));
 	}
 
+	/// <summary>The drag begins where the pointer was pressed, then follows it.</summary>
 	public void Move(Vector2 point)
 	{
-		At(point);
-		if (pressed == null || dragged == null) return;
-		if (!dragging)
+		if (pressed != null && dragged != null && !dragging)
 		{
 			dragging = true;
 			ExecuteEvents.ExecuteHierarchy<IBeginDragHandler>(dragged, data, (h, d) => h.OnBeginDrag(d));
 		}
-		ExecuteEvents.ExecuteHierarchy<IDragHandler>(dragged, data, (h, d) => h.OnDrag(d));
+		At(point);
+		if (dragging) ExecuteEvents.ExecuteHierarchy<IDragHandler>(dragged, data, (h, d) => h.OnDrag(d));
 	}
 
 	/// <summary>Ends the drag and lifts the pointer; a press without a drag is a click.</summary>

@@ -1,5 +1,4 @@
 using System;
-using System.Collections.Generic;
 using UnityEngine;
 
 /// <summary>
@@ -10,7 +9,6 @@ public class StarData
 	public event EventHandler UpdateCompleteHandler;
 
 	bool completed;
-	List<Action<bool>> downloading;
 
 	public StarData(string url)
 	{
@@ -72,38 +70,16 @@ public class StarData
 	}
 
 	/// <summary>
-	/// Downloads and saves the star file; calls made while a download runs wait for that one.
+	/// Downloads and saves the star file; onDone(true) once it is saved.
 	/// </summary>
 	public void Download(Action<bool> onDone)
 	{
-		if (downloading != null)
-		{
-			downloading.Add(onDone);
-			return;
-		}
-
-		downloading = new List<Action<bool>> { onDone };
 		Loader.Get<byte[]>(Url, (request) =>
 		{
-			bool saved = request.Data != null && request.Data.Length > 0 && LevelManager.SaveFile(LocalPath, request.Data);
-			OnDownloaded(saved);
+			onDone(request.Data.Length > 0 && LevelManager.SaveFile(LocalPath, request.Data));
 		}, (request) =>
 		{
-			Debug.LogWarning("StarData: " + Url + ": " + request.Error);
-			OnDownloaded(false);
+			onDone(false);
 		});
-	}
-
-	void OnDownloaded(bool saved)
-	{
-		List<Action<bool>> callbacks = downloading;
-		downloading = null;
-		foreach (Action<bool> callback in callbacks)
-		{
-			if (callback != null)
-			{
-				callback(saved);
-			}
-		}
 	}
 }

@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 
 /// <summary>
@@ -49,7 +48,7 @@ public class UpdateConfigurationChecking
 				return;
 			}
 
-			if (!Save(PathHelper.ConfigPath.MainPath, text))
+			if (!LevelManager.SaveFile(PathHelper.ConfigPath.MainPath, text))
 			{
 				OnChecking(false);
 				return;
@@ -65,21 +64,6 @@ public class UpdateConfigurationChecking
 			Debug.LogWarning("CheckingUpdate: " + request.Error);
 			OnChecking(false);
 		});
-	}
-
-	static bool Save(string path, string text)
-	{
-		try
-		{
-			Directory.CreateDirectory(FileUtils.GetDirectoryName(path));
-			FileUtils.CreateFile(path, text, true);
-		}
-		catch (Exception e)
-		{
-			Debug.LogWarning("CheckingUpdate: " + path + ": " + e.Message);
-			return false;
-		}
-		return FileUtils.Exits(path);
 	}
 
 	void OnChecking(bool complete)

@@ -215,7 +215,7 @@ namespace UnityEngine
 	public static class Time
 	{
 		public const float FrameTime = 1f / 60f;
-		public static float time { get; internal set; }
+		public static float time { get { return (float)(frameCount / 60.0); } }
 		public static float deltaTime { get { return FrameTime; } }
 		public static float smoothDeltaTime { get { return FrameTime; } }
 		public static int frameCount { get; internal set; }

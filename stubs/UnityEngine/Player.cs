@@ -35,7 +35,6 @@ namespace UnityEngine
 		public static void Frame()
 		{
 			Time.frameCount++;
-			Time.time += Time.FrameTime;
 			RunStarts();
 			Send("Update");
 			foreach (var co in coroutines.ToList())

@@ -23,7 +23,7 @@ namespace UnityEngine
 		public IEnumerator GetEnumerator() { return children.ToArray().GetEnumerator(); }
 
 		public virtual Vector3 localPosition { get { return localPositionField; } set { localPositionField = value; } }
-		public Quaternion localRotation { get { return localRotationField; } set { localRotationField = value; } }
+		public Quaternion localRotation { get { return localRotationField; } set { localRotationField = Quaternion.Normalize(value); } }
 		public Vector3 localScale { get { return localScaleField; } set { localScaleField = value; } }
 		public Vector3 localEulerAngles { get { return localRotation.eulerAngles; } set { localRotation = Quaternion.Euler(value); } }
 
