@@ -5,11 +5,6 @@ using UnityEngine;
 /// </summary>
 public class StorageManager
 {
-	public static int GetInt(StorageKey key, int defaultValue = 0)
-	{
-		return PlayerPrefs.GetInt(key.ToString(), defaultValue);
-	}
-
 	public static void SetInt(StorageKey key, int value)
 	{
 		PlayerPrefs.SetInt(key.ToString(), value);

@@ -1,11 +1,11 @@
-// Stand-in for the DOTween tween library, written for this project from the calls in src/ (only what they use).
+// Stand-in for the tween library, written for this project from the calls in src/ (only what they use).
 using System;
 using System.Collections.Generic;
 using UnityEngine;
 
 namespace DG.Tweening
 {
-    public enum Ease { Linear, InQuad, OutQuad, InOutQuad, InQuart, OutBack, InBack }
+    public enum Ease { InQuad, OutQuad, InOutQuad, InQuart, OutBack, InBack }
 
     public delegate T DOGetter<out T>();
     public delegate void DOSetter<in T>(T value);
@@ -82,15 +82,6 @@ namespace DG.Tweening
             }));
         }
 
-        public static Tweener To(DOGetter<Color> getter, DOSetter<Color> setter, Color endValue, float duration)
-        {
-            return Add(new Tweener(duration, () =>
-            {
-                Color s = getter();
-                return e => setter(new Color(L(s.r, endValue.r, e), L(s.g, endValue.g, e), L(s.b, endValue.b, e), L(s.a, endValue.a, e)));
-            }));
-        }
-
         // Kills every live tween whose target equals the given one (no callbacks); returns how many.
         public static int Kill(object target)
         {
@@ -118,7 +109,6 @@ namespace DG.Tweening
             if (t >= 1f) return 1f;
             switch (ease)
             {
-                case Ease.Linear: return t;
                 case Ease.InQuad: return t * t;
                 case Ease.OutQuad: return -t * (t - 2f);
                 case Ease.InOutQuad: return t < 0.5f ? 2f * t * t : -1f + (4f - 2f * t) * t;

@@ -22,7 +22,7 @@ namespace UnityEngine
 		public static bool autorotateToPortraitUpsideDown { get; set; } = true;
 	}
 
-	public enum KeyCode { None, Space, Return, Escape, LeftShift, RightShift, LeftControl, RightControl, LeftAlt }
+	public enum KeyCode { None, LeftControl }
 
 	public struct Touch
 	{
@@ -120,7 +120,6 @@ namespace UnityEngine
 		public static void SetFloat(string key, float value) { Set(key, value.ToString(System.Globalization.CultureInfo.InvariantCulture)); }
 		public static void SetString(string key, string value) { Set(key, value); }
 		public static bool HasKey(string key) { return Values.ContainsKey(key); }
-		public static void DeleteKey(string key) { Values.Remove(key); Save(); }
 		public static void DeleteAll() { Values.Clear(); Save(); }
 
 		public static void Save()

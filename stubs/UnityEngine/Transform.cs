@@ -16,7 +16,7 @@ namespace UnityEngine
 		internal Quaternion localRotationField = Quaternion.identity;
 		internal Vector3 localScaleField = Vector3.one;
 
-		public Transform parent { get { return parentField; } set { SetParent(value); } }
+		public Transform parent { get { return parentField; } }
 		public Transform root { get { return parentField == null ? this : parentField.root; } }
 		public int childCount { get { return children.Count; } }
 		public Transform GetChild(int index) { return children[index]; }
@@ -79,7 +79,6 @@ namespace UnityEngine
 			if (newParent != null) newParent.children.Insert(index < 0 ? newParent.children.Count : index, this);
 		}
 
-		public int GetSiblingIndex() { return parentField == null ? 0 : parentField.children.IndexOf(this); }
 		public void SetAsFirstSibling() { SetSiblingIndex(0); }
 		public void SetAsLastSibling() { SetSiblingIndex(int.MaxValue); }
 
