@@ -152,7 +152,16 @@ public class MainTests
 		Run(1);
 		Assert.Equal("South", Get<Text>(list + "LevelBox/Name").text);
 		Assert.Equal("0/2", Get<Text>(list + "LevelBox/Stars").text);
-		Assert.Equal(0, Find(list + "PageScroll/Viewport/Container/LevelItem(Clone)[1]").transform.position.x - 640, 0);
+		var page = Find(list + "PageScroll/Viewport/Container/LevelItem(Clone)[1]").transform;
+		Assert.Equal(640, page.position.x, 0);
+		Assert.Equal(0.2f, Get<Image>(list + "PageStatus/PageStatusItem(Clone)[0]").color.a, 2);
+		pointer.Press(Find(list + "PageScroll"), new Vector2(500, 360));
+		pointer.Move(new Vector2(600, 360));
+		Run(0.3f);
+		pointer.Move(new Vector2(800, 360));
+		pointer.Release();
+		Run(1);
+		Assert.Equal(640, page.position.x, 0);
 
 		Click(list + "PageScroll/Viewport/Container/LevelItem(Clone)[1]/SelectButton");
 		const string tile = Screens + "Levels/ListStarView/Stars/StarItem(Clone)[1]";
