@@ -405,8 +405,8 @@ public static class Scenes
 	public static string Show(GameObject from)
 	{
 		var text = new StringBuilder();
-		if (from == null) foreach (var root in Player.Roots) Show(root.transform, PathOf(root.transform), text);
-		else Show(from.transform, PathOf(from.transform), text);
+		if (from == null) foreach (var root in Player.Roots) Show(root.transform, text);
+		else Show(from.transform, text);
 		return text.ToString();
 	}
 
@@ -417,10 +417,10 @@ public static class Scenes
 		return t.parent == null ? part : PathOf(t.parent) + "/" + part;
 	}
 
-	static void Show(Transform t, string path, StringBuilder text)
+	static void Show(Transform t, StringBuilder text)
 	{
 		if (!t.gameObject.activeInHierarchy) return;
-		var line = new StringBuilder(path);
+		var line = new StringBuilder(PathOf(t));
 		foreach (var label in t.gameObject.GetComponents<Text>()) line.Append(" text=\"" + label.text.Replace("\n", "\\n") + "\"");
 		foreach (var field in t.gameObject.GetComponents<InputField>()) line.Append(" text=\"" + field.text + "\"");
 		foreach (var image in t.gameObject.GetComponents<Image>())
@@ -439,13 +439,7 @@ public static class Scenes
 		}
 		if (t.localScale != Vector3.one) line.Append(" scale=" + F(t.localScale.x));
 		text.AppendLine(line.ToString());
-		var children = t.Cast<Transform>().ToList();
-		foreach (var child in children)
-		{
-			int same = children.Count(c => c.name == child.name);
-			string part = same > 1 ? child.name + "[" + children.Where(c => c.name == child.name).ToList().IndexOf(child) + "]" : child.name;
-			Show(child, path + "/" + part, text);
-		}
+		foreach (Transform child in t) Show(child, text);
 	}
 
 	static float Alpha(Transform t, float alpha)

@@ -104,8 +104,7 @@ public class GameManager : ScreenView
 
 		if (isNextGame)
 		{
-			LevelManager levels = LevelManager.Instance;
-			levels.SetCurrentStar(levels.NextStar() ?? levels.CurrentStar);
+			levelManager.SetCurrentStar(levelManager.NextStar() ?? levelManager.CurrentStar);
 		}
 	}
 
@@ -145,13 +144,12 @@ public class GameManager : ScreenView
 	{
 		List<Star> stars = new List<Star>();
 		List<Line> lines = new List<Line>();
-		if (!DataHelper.Load(PathHelper.GetLocalPathFromURL(star.Url).MainPath, ref stars, ref lines))
+		if (!DataHelper.Load(star.LocalPath, ref stars, ref lines))
 		{
 			Debug.LogWarning("GameManager: no star file for " + star.Url);
 			return;
 		}
 
-		Control.Target.rotation = Quaternion.identity;
 		foreach (Star s in stars)
 		{
 			GameObject target = new GameObject("Target " + s.ID);
