@@ -76,6 +76,13 @@ public static class Scenes
 		return image;
 	}
 
+	static void Grid(GameObject go, float width, float height, float spacing)
+	{
+		var grid = go.AddComponent<GridLayoutGroup>();
+		grid.cellSize = new Vector2(width, height);
+		grid.spacing = new Vector2(spacing, spacing);
+	}
+
 	static Text Label(Component parent, string name, string text, float width = 300, float height = 50, float x = 0, float y = 0)
 	{
 		var label = Node(name, parent, width, height, x, y).AddComponent<Text>();
@@ -229,6 +236,7 @@ public static class Scenes
 		pages.Container = (RectTransform)Node("Container", pages.Viewport, 800, 400).transform;
 		var status = Add<EnhancedPageStatus>(Node("PageStatus", view.ListLevelView.transform, 400, 30, 0, -220));
 		status.Container = (RectTransform)status.transform;
+		Grid(status.gameObject, 20, 20, 10);
 		status.PageStatusItemBase = Add<PageStatusItem>(Node("PageStatusItem", prefabs.transform, 20, 20));
 		Picture(status.PageStatusItemBase.gameObject, "page_dot");
 		pages.PageStatus = status;
@@ -237,6 +245,7 @@ public static class Scenes
 		box.StarLabel = Label(box, "Stars", "", 400, 40, 0, -20);
 		view.ListStarView = Node("ListStarView", view);
 		view.StarContains = Node("Stars", view.ListStarView.transform, 1000, 500).transform;
+		Grid(view.StarContains.gameObject, 200, 200, 40);
 		view.PageScrollRect = pages;
 		view.LevelBox = box;
 		view.LevelContains = pages.Container;

@@ -144,6 +144,8 @@ public class MainTests
 		const string list = Screens + "Levels/ListLevelView/";
 		Assert.Equal(2, Find(list + "PageScroll/Viewport/Container").transform.childCount);
 		Assert.Equal(2, Find(list + "PageStatus").transform.childCount);
+		Assert.Equal(new Vector3(450, 145), Find(list + "PageStatus/PageStatusItem(Clone)[0]").transform.position);
+		Assert.Equal(new Vector3(480, 145), Find(list + "PageStatus/PageStatusItem(Clone)[1]").transform.position);
 		var pointer = new Pointer();
 		pointer.Press(Find(list + "PageScroll"), new Vector2(900, 360));
 		pointer.Move(new Vector2(500, 360));
@@ -168,6 +170,8 @@ public class MainTests
 		RunUntil(() => Shown(tile + "/Lock"));
 		Assert.False(Shown(tile + "/Unlock"));
 		Assert.Equal(9, Find(tile + "/Draw").transform.childCount);
+		Assert.Equal(new Vector3(480, 510), Find(tile).transform.position);
+		Assert.Equal(new Vector3(480, 430), Find(tile + "/PlayButton").transform.position);
 		Click(tile + "/PlayButton");
 		Assert.Same(LevelManager.Instance.LevelsGame[1].ListStar[1], LevelManager.Instance.CurrentStar);
 		Run(1);

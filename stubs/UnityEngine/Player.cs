@@ -46,6 +46,7 @@ namespace UnityEngine
 			coroutines.RemoveAll(c => c.done);
 			RunStarts();
 			Send("LateUpdate");
+			foreach (var grid in behaviours.OfType<UI.GridLayoutGroup>().Where(g => g.onEnabled && !g.destroyed)) grid.Arrange();
 			SceneManagement.SceneManager.Advance();
 			foreach (var o in toDestroy.ToList()) DestroyNow(o);
 			toDestroy.Clear();
