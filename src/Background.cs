@@ -11,6 +11,10 @@ public class Background : MonoBehaviour {
 		OrientationHelper.OnChangeResolutionHandler += OnChangeResolutionHandler;
 	}
 	
+	void OnDestroy () {
+		OrientationHelper.OnChangeResolutionHandler -= OnChangeResolutionHandler;
+	}
+
 	private void OnChangeResolutionHandler(OrientationHelper.Orientation orientation) 
 	{
 		if(orientation == OrientationHelper.Orientation.Landscape) 

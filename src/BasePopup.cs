@@ -27,7 +27,7 @@ public class BasePopup : MonoBehaviour
 	RectTransform blockControl;
 	bool isInit;
 
-	void Start()
+	void Awake()
 	{
 		canvasGroup = gameObject.GetComponent<CanvasGroup>();
 		if (canvasGroup == null)
@@ -100,7 +100,9 @@ public class BasePopup : MonoBehaviour
 	void ShowEffect()
 	{
 		// Reset to the hidden pose each time so the animation always starts from scale 0.5 and
-		// alpha 0.
+		// alpha 0; a hide still running is stopped so it cannot end this showing.
+		TweenView.KillAllTweens(canvasGroup);
+		TweenView.KillAllTweens(PopupView);
 		PopupView.localScale = new Vector3(HIDE_SCALE, HIDE_SCALE, PopupView.localScale.z);
 		canvasGroup.alpha = HIDE_ALPHA;
 
@@ -119,8 +121,8 @@ public class BasePopup : MonoBehaviour
 
 	void HideEffect()
 	{
-		// Alpha fades over SHOW_TIME (0.5 s) while scale takes HIDE_TIME (0.3 s), so
-		// OnCompleteHide runs twice.
+		// Alpha fades over SHOW_TIME (0.5 s) while scale takes HIDE_TIME (0.3 s); the first to end
+		// hides the popup and the other finds it hidden.
 		TweenView.AlphaTo(canvasGroup, HIDE_ALPHA, SHOW_TIME)
 			.SetEaseType(Ease.InQuad)
 			.SetOnComplete(OnCompleteHide)
@@ -138,6 +140,10 @@ public class BasePopup : MonoBehaviour
 	/// </summary>
 	void OnCompleteHide()
 	{
+		if (!gameObject.activeSelf)
+		{
+			return;
+		}
 		OnHide();
 		BlockOff();
 		gameObject.SetActive(false);

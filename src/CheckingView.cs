@@ -23,8 +23,9 @@ public class CheckingView : MonoBehaviour {
 				_type = value;
 				if(oldIcon != null) 
 				{
-					TweenView.ScaleTo(oldIcon, SCALE_HIDE, 0.5f).SetEaseType(DG.Tweening.Ease.InQuart).SetOnComplete(delegate() {
-						oldIcon.gameObject.SetActive(false);
+					RectTransform hideIcon = oldIcon;
+					TweenView.ScaleTo(hideIcon, SCALE_HIDE, 0.5f).SetEaseType(DG.Tweening.Ease.InQuart).SetOnComplete(delegate() {
+						hideIcon.gameObject.SetActive(false);
 					}).Start();
 				}
 
@@ -46,11 +47,9 @@ public class CheckingView : MonoBehaviour {
 				{
 					currentIcon.gameObject.SetActive(true);
 					currentIcon.localScale = new Vector3(0, 0, 1);
-					// oldIcon is only updated when the show tween completes, so a type change
-					// mid-tween hides whichever icon finished last.
-					TweenView.ScaleTo(currentIcon, SCALE_SHOW, 0.5f).SetEaseType(DG.Tweening.Ease.InQuart).SetOnComplete(delegate() {
-						oldIcon = currentIcon;
-					}).Start();
+					// oldIcon is updated at once, so a type change mid-tween still hides this icon.
+					oldIcon = currentIcon;
+					TweenView.ScaleTo(currentIcon, SCALE_SHOW, 0.5f).SetEaseType(DG.Tweening.Ease.InQuart).Start();
 				}
 			}
 		} 

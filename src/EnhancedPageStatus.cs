@@ -10,8 +10,7 @@ public class EnhancedPageStatus : MonoBehaviour {
     private int numberPage;
 
     /// <summary>
-    /// The pool is static and shared by every instance. Items pushed past LIMIT_POOL are left where
-    /// they are.
+    /// The pool is static and shared by every instance. Items pushed past LIMIT_POOL are destroyed.
     /// </summary>
     private static List<PageStatusItem> ListPool = new List<PageStatusItem>();
     public static PageStatusItem Pull() {
@@ -28,6 +27,8 @@ public class EnhancedPageStatus : MonoBehaviour {
             item.transform.SetParent(null);
             item.gameObject.SetActive(false);
             ListPool.Add(item);
+        } else if (item != null) {
+            Destroy(item.gameObject);
         }
     }
 

@@ -18,8 +18,9 @@ public class FileUtils {
 			return false;
 		}
 
-		FileStream stream = new FileStream(path, FileMode.Create);
-		BinaryWriter writer = new BinaryWriter(stream);
+		// Disposed on the way out, so a bad element does not leave the file open.
+		using FileStream stream = new FileStream(path, FileMode.Create);
+		using BinaryWriter writer = new BinaryWriter(stream);
 
 		for(int i = 0; i < listData.Count; i++) {
 			object data = listData[i];
@@ -55,8 +56,9 @@ public class FileUtils {
 	/// place. The list must match the file layout exactly. Any other type throws ArgumentException.
 	/// </summary>
 	public static bool ReadBinaryFile(string path, ref List<StructData> listData) {
-		FileStream stream = new FileStream(path, FileMode.Open);
-		BinaryReader reader = new BinaryReader(stream);
+		// Disposed on the way out, so a bad entry or a short file does not leave the file open.
+		using FileStream stream = new FileStream(path, FileMode.Open);
+		using BinaryReader reader = new BinaryReader(stream);
 
 		// The first byte of the file is read before any value, so the file layout must start with
 		// one extra byte.
@@ -161,7 +163,7 @@ public class FileUtils {
 
 	/// <summary>
 	/// With overWrite false, an existing file is kept and false is returned. A string is written as
-	/// text, and any other data is cast to byte[].
+	/// text, and any other data is cast to byte[]; false when the write fails.
 	/// </summary>
 	public static bool CreateFile(string path, object data, bool overWrite = false) {
 		if(overWrite) {
@@ -182,6 +184,7 @@ public class FileUtils {
 			}
 		} catch(Exception e) {
 			Debug.LogError("FileUtil.CreateFile() error: " + e.Message);
+			return false;
 		}
 
 		return true;

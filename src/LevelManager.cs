@@ -157,21 +157,20 @@ public class LevelManager
 	}
 
 	/// <summary>
-	/// Makes the file's folder and writes the text or bytes over any old file; true when it is there.
+	/// Makes the file's folder and writes the text or bytes over any old file; true when it is written.
 	/// </summary>
 	public static bool SaveFile(string path, object data)
 	{
 		try
 		{
 			Directory.CreateDirectory(FileUtils.GetDirectoryName(path));
-			FileUtils.CreateFile(path, data, true);
+			return FileUtils.CreateFile(path, data, true);
 		}
 		catch (Exception e)
 		{
 			Debug.LogWarning("SaveFile: " + path + ": " + e.Message);
 			return false;
 		}
-		return FileUtils.Exits(path);
 	}
 
 	void DownloadStars(Action<bool> onComplete, Action<float> onPercent)

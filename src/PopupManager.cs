@@ -76,7 +76,7 @@ public class PopupManager : MonoBehaviour
 			}
 			// A duplicate name throws in Dictionary.Add.
 			Popups.Add(popup.Name, popup);
-			// Activated so each popup's Start runs; HideAllPopup hides them again in the first
+			// Activated so each popup sets itself up; HideAllPopup hides them again in the first
 			// LateUpdate.
 			child.gameObject.SetActive(true);
 		}

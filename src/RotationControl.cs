@@ -44,7 +44,7 @@ public class RotationControl : MonoBehaviour, IEventSystemHandler, IBeginDragHan
 
 		float angle2 = tessss.DistanceBetweenAngle(target.rotation.eulerAngles.z, 0);
 		// Done when x/y are within 5 degrees of identity and z within 45 degrees of zero.
-		return Quaternion.Angle(qua, Quaternion.identity) <= 5 && angle2 <= 45;
+		return Quaternion.Angle(qua, Quaternion.identity) <= 5 && Mathf.Abs(angle2) <= 45;
 	}
 
 	public void StartDrag()

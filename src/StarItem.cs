@@ -51,9 +51,9 @@ public class StarItem : BaseView
 					currentStage = CheckingStage;
 					break;
 
-				// None leaves currentStage pointing at the old stage, but that stage is already
-				// hidden, so nothing shows.
+				// None shows no stage.
 				case StarItemStage.None:
+					currentStage = null;
 					break;
 			}
 

@@ -34,8 +34,8 @@ public class Timer {
     }
 
     /// <summary>
-    /// The host's name shows how many Run coroutines are active, e.g. "Timer (2)", or just "Timer"
-    /// at zero.
+    /// The host's name shows how many Run coroutines of all timers are active, e.g. "Timer (2)", or
+    /// just "Timer" at zero.
     /// </summary>
     private int TimerCount {
         get {
@@ -155,5 +155,5 @@ public class Timer {
 
     private bool isRunning;
     private int token;
-    private int timerCount;
+    private static int timerCount;
 }

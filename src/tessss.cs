@@ -57,8 +57,10 @@ public class tessss : MonoBehaviour,
 
 	public virtual void OnBeginDrag(PointerEventData eventData)
 	{
-		// Angles are relative to this gesture, so each drag starts again from zero.
+		// Angles are relative to this gesture, so each drag starts again from zero, with no spin
+		// left from the last one.
 		currentRotate = Vector3.zero;
+		offsetRotate = Vector3.zero;
 		isdrag = true;
 		if (Application.isEditor)
 		{
@@ -150,7 +152,7 @@ public class tessss : MonoBehaviour,
 	public static float DistanceBetweenAngle(float a, float b)
 	{
 		float distance = (a - b) % 360;
-		distance = distance > 180 ? 360 - distance : distance;
+		distance = distance > 180 ? distance - 360 : distance;
 		distance = distance < -180 ? 360 + distance : distance;
 		return distance;
 	}

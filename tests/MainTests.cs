@@ -59,6 +59,7 @@ public class MainTests
 		Assert.Equal("Update data error!!!", Get<Text>(Popups + "MessagePopup/View/Content").text);
 		Click(Popups + "MessagePopup/View/CloseButton");
 		Assert.False(Shown(Popups + "MessagePopup"));
+		Assert.True(Find(Screens + "Update/Checking/ErrorIcon").activeSelf && !Find(Screens + "Update/Checking/LoadingIcon").activeSelf);
 	}
 
 	[Fact]
@@ -105,6 +106,10 @@ public class MainTests
 		Click(music);
 		Assert.Equal(0, Get<AudioSource>("SoundManager/Music").volume);
 		Assert.Equal("switch_off", Get<Image>(music).sprite.name);
+		new Pointer().Click(Find(Popups + "OptionPopup/View/CloseButton"), null);
+		Run(0.35f);
+		Click(Screens + "Menu/SettingButton");
+		Assert.True(Shown(Popups + "OptionPopup"));
 		Click(Popups + "OptionPopup/View/CloseButton");
 		Assert.False(Shown(Popups + "OptionPopup"));
 

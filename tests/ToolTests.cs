@@ -82,6 +82,17 @@ public class ToolTests
 		pointer.Move(new Vector2(1140, 860));
 		Assert.Equal(45, target.eulerAngles.z, 1);
 		pointer.Release();
+		var spinning = target.rotation;
+		pointer.Press(Find("Canvas/Rotate"), new Vector2(640, 360));
+		pointer.Move(new Vector2(640, 360));
+		Assert.True(Quaternion.Angle(spinning, target.rotation) < 0.01f);
+		pointer.Release();
+
+		target.rotation = Quaternion.identity;
+		pointer.Press(Find("Canvas/Rotate"), new Vector2(140, 360 - 88.16f));
+		pointer.Move(new Vector2(140, 360 + 88.16f));
+		Assert.Equal(340, target.eulerAngles.z, 1);
+		pointer.Release();
 
 		var square = Find("TestWrite").GetComponent<TestWrite>();
 		Assert.Equal(new[] { (-100, 100), (100, 100), (100, -100), (-100, -100) }, square.listStar.Select(s => (s.X, s.Y)));
@@ -107,6 +118,7 @@ public class ToolTests
 		FileUtils.DeleteFile(text);
 		Assert.False(FileUtils.Exits(text));
 		Assert.Equal(string.Empty, FileUtils.ReadAllText(text));
+		Assert.False(FileUtils.CreateFile(Path.Combine(dir, "none", "b.txt"), "one"));
 		Scenes.Setup(false);
 		Assert.Contains("<UrlLevels>", FileUtils.ReadAllTextResource("config"));
 	}
@@ -168,6 +180,7 @@ public class ToolTests
 	[InlineData(3, 0, 30, true)]
 	[InlineData(0, 357, 340, true)]
 	[InlineData(0, 0, 60, false)]
+	[InlineData(0, 0, 300, false)]
 	[InlineData(8, 0, 0, false)]
 	public void RotationCompletesOnlyNearUprightAndThenStops(float x, float y, float z, bool completes)
 	{
