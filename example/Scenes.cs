@@ -365,7 +365,7 @@ public static class Scenes
 		var canvas = MakeCanvas("Canvas", MainCamera());
 		var target = Root("Target");
 		Add<TestWrite>(Root("TestWrite"));
-		var rotate = Add<tessss>(Node("Rotate", canvas.transform));
+		var rotate = Add<DragRotation>(Node("Rotate", canvas.transform));
 		Picture(rotate.gameObject, "play_area", 0);
 		rotate.Target = target.transform;
 		Activate();

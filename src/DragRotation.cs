@@ -5,7 +5,7 @@ using UnityEngine.EventSystems;
 /// Drag to rotate Target in X and Y; twist with two touches, or in the editor drag far from the
 /// centre, to rotate in Z.
 /// </summary>
-public class tessss : MonoBehaviour,
+public class DragRotation : MonoBehaviour,
 	IBeginDragHandler,
 	IEndDragHandler,
 	IDragHandler
@@ -128,16 +128,16 @@ public class tessss : MonoBehaviour,
 			case ControlType.Rotate:
 				if (Application.isEditor)
 				{
-					float angle1 = BetweenAngleLine(oldA, oldB, pivot, eventData.position);
-					offsetRotate.z = angle1 - currentRotate.z;
+					float angle = BetweenAngleLine(oldA, oldB, pivot, eventData.position);
+					offsetRotate.z = angle - currentRotate.z;
 					currentRotate.z += offsetRotate.z;
 				}
 				else
 				{
 					if (Input.touchCount == 2)
 					{
-						float angle2 = BetweenAngleLine(oldA, oldB, Input.touches[0].position, Input.touches[1].position);
-						offsetRotate.z = angle2 - currentRotate.z;
+						float angle = BetweenAngleLine(oldA, oldB, Input.touches[0].position, Input.touches[1].position);
+						offsetRotate.z = angle - currentRotate.z;
 						currentRotate.z += offsetRotate.z;
 					}
 				}
@@ -175,7 +175,6 @@ public class tessss : MonoBehaviour,
 
 		float angleA = Mathf.Atan2(lineA2.y, lineA2.x) * Mathf.Rad2Deg;
 		float angleB = Mathf.Atan2(lineB2.y, lineB2.x) * Mathf.Rad2Deg;
-		float dis = DistanceBetweenAngle(angleB, angleA);
 
 		return DistanceBetweenAngle(angleB, angleA);
 	}
