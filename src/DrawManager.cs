@@ -63,7 +63,7 @@ public class DrawManager:MonoBehaviour
 	}
 
 	private  DrawStar CreateStar(Star star){
-		DrawStar clone = (DrawStar)GameObject.Instantiate(this.Star);
+		DrawStar clone = GameObject.Instantiate(this.Star);
 		clone.transform.SetParent(this.transform);
 		clone.transform.localScale = Vector3.one;
 		clone.transform.localPosition = Vector3.zero;
@@ -72,7 +72,7 @@ public class DrawManager:MonoBehaviour
 	}
 
 	private DrawLine CreateStarLine(Transform a, Transform b){
-		var clone = (DrawLine)GameObject.Instantiate(this.StarLine);
+		var clone = GameObject.Instantiate(this.StarLine);
 		clone.transform.SetParent(this.transform);
 		clone.transform.SetAsFirstSibling ();
 		clone.transform.localScale = Vector3.one;

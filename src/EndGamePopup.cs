@@ -31,7 +31,6 @@ public class EndGamePopup : BasePopup
 
 	void OnNextButtonClickHandler(object sender, EventArgs e)
 	{
-		LevelManager m = LevelManager.Instance;
 		GameManager.Instance.NextGame();
 		HidePopup();
 	}

@@ -92,7 +92,6 @@ public class EnhancedScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHand
 
     private void OnCenterIndexHandler(int index) {
         if (IsPage) {
-            var _rt = listChild[index];
             // The old neighbourhood is hidden before the new one is shown, because the ranges
             // overlap. In the other order, shared pages would end up hidden.
             SetActiveNearPage(currentIndexChild, false);

@@ -196,7 +196,7 @@ public class MakeStarEditor : MonoBehaviour,IPointerClickHandler
 	}
 	
 	private StarEditor CreateStarEditor(Vector3 pos){
-		var clone = (StarEditor)GameObject.Instantiate(this.BaseStarEditor);
+		var clone = GameObject.Instantiate(this.BaseStarEditor);
 		clone.transform.SetParent(this.Contains);
 		clone.transform.localScale = Vector3.one;
 		clone.transform.localPosition = pos;
@@ -207,7 +207,7 @@ public class MakeStarEditor : MonoBehaviour,IPointerClickHandler
 	}
 	
 	private LineEditor CreateLineEditor(StarEditor f,StarEditor t){
-		var clone = (LineEditor)GameObject.Instantiate(this.BaseLineEditor);
+		var clone = GameObject.Instantiate(this.BaseLineEditor);
 		clone.transform.SetParent(this.Contains);
 		clone.transform.localScale = Vector3.one;
 		clone.transform.SetAsFirstSibling();

@@ -138,10 +138,9 @@ public class RotationControl : MonoBehaviour, IEventSystemHandler, IBeginDragHan
 			break;
 		case ControlType.Rotate:
 			{
-				float angle = 0;
 				// Angle from the start touch to the current touch, both measured around the screen
 				// centre.
-				angle = BetweenAngleLine(oldA, oldB, pivot, Input.mousePosition);
+				float angle = BetweenAngleLine(oldA, oldB, pivot, Input.mousePosition);
 				deltaRotate.z = angle - currentRotate.z;
 				toRotate.z = currentRotate.z + deltaRotate.z;
 			}
