@@ -43,11 +43,11 @@ public class DrawStar : MonoBehaviour
 	void Update(){
 		if (this.Star.Target != null) {
 			if (!this.transform.position.Equals (this.Star.Target.position)) {
-				var ppp = CameraManager.Instance.MainCamera.WorldToScreenPoint (this.Star.Target.position);
-				var pp2 = CameraManager.Instance.MainCamera.WorldToScreenPoint (Vector3.zero);
+				var targetPoint = CameraManager.Instance.MainCamera.WorldToScreenPoint (this.Star.Target.position);
+				var originPoint = CameraManager.Instance.MainCamera.WorldToScreenPoint (Vector3.zero);
 				// Position is the target's screen offset from the world origin, scaled into canvas
 				// units.
-				this.transform.localPosition = new Vector3 ((ppp.x - pp2.x) * Scale, (ppp.y - pp2.y) * Scale);
+				this.transform.localPosition = new Vector3 ((targetPoint.x - originPoint.x) * Scale, (targetPoint.y - originPoint.y) * Scale);
 				// Nearer targets (smaller z) get higher sibling index and draw on top, e.g. z 0.5
 				// gives index -50.
 				this.transform.SetSiblingIndex (-(int)(this.Star.Target.position.z * 100));

@@ -150,8 +150,8 @@ public class EnhancedScrollRect : MonoBehaviour, IBeginDragHandler, IEndDragHand
             // moves more across than up or down. Otherwise it falls through to the nearest-child
             // snap.
             if ((Time.time - countTime) <= SWIPE_LIMIT_TIME) {
-                Vector2 _d = this.mousePosition - oldMousePosition;
-                if (Math.Abs(_d.x) > Math.Abs(_d.y)) {
+                Vector2 delta = this.mousePosition - oldMousePosition;
+                if (Math.Abs(delta.x) > Math.Abs(delta.y)) {
                     // Moving the pointer right goes to the previous page.
                     if (oldMousePosition.x < this.mousePosition.x) {
                         OnSwipe(DerectionPageScroll.right);

@@ -215,9 +215,9 @@ public class FileUtils {
 	}
 
 	public static string ReadAllTextResource (string path) {
-		TextAsset conte = Resources.Load(path) as TextAsset;
-		if (conte != null) {
-			return conte.text;
+		TextAsset content = Resources.Load(path) as TextAsset;
+		if (content != null) {
+			return content.text;
 		} else {
 			return string.Empty;
 		}

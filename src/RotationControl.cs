@@ -42,9 +42,9 @@ public class RotationControl : MonoBehaviour, IEventSystemHandler, IBeginDragHan
 		Quaternion qua = target.rotation;
 		qua.eulerAngles = new Vector3(qua.eulerAngles.x, qua.eulerAngles.y, 0);
 
-		float angle2 = DragRotation.DistanceBetweenAngle(target.rotation.eulerAngles.z, 0);
+		float angleZ = DragRotation.DistanceBetweenAngle(target.rotation.eulerAngles.z, 0);
 		// Done when x/y are within 5 degrees of identity and z within 45 degrees of zero.
-		return Quaternion.Angle(qua, Quaternion.identity) <= 5 && Mathf.Abs(angle2) <= 45;
+		return Quaternion.Angle(qua, Quaternion.identity) <= 5 && Mathf.Abs(angleZ) <= 45;
 	}
 
 	public void StartDrag()
