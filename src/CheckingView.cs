@@ -46,7 +46,7 @@ public class CheckingView : MonoBehaviour {
 				if(currentIcon != null) 
 				{
 					currentIcon.gameObject.SetActive(true);
-					currentIcon.localScale = new Vector3(0, 0, 1);
+					currentIcon.localScale = new Vector3(SCALE_HIDE, SCALE_HIDE, 1);
 					// oldIcon is updated at once, so a type change mid-tween still hides this icon.
 					oldIcon = currentIcon;
 					TweenView.ScaleTo(currentIcon, SCALE_SHOW, 0.5f).SetEaseType(DG.Tweening.Ease.InQuart).Start();

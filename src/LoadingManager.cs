@@ -24,7 +24,7 @@ public class LoadingManager : MonoBehaviour
         imageLoading = GetComponent<UnityEngine.UI.Image>();
         Color color = imageLoading.color;
         // Starts opaque so the first screen appears behind a cover.
-        color.a = 1;
+        color.a = ALPHA_TO;
         imageLoading.color = color;
     }
 

@@ -41,10 +41,9 @@ public class UpdateView : ScreenView
         if (!complete)
         {
             ScreenManager.Instance.LoadScreen(ScreenName.Menu);
-            // The "content" literal is the key MessagePopup reads as CONTENT_KEY.
             popupManager.ShowPopup(PopupName.MessagePopup, new System.Collections.Hashtable()
             {
-                {"content", "Update data error!!!"},
+                {MessagePopup.CONTENT_KEY, "Update data error!!!"},
             });
             return;
         }
